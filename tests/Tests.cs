@@ -4,7 +4,7 @@ using System.Drawing;
 namespace Tetris
 {
 	/// <summary>
-	/// Plays a Game as MainForm does and checks each job; the last line counts the checks.
+	/// Plays a Game as MainForm does and checks each job.
 	/// </summary>
 	internal static class Tests
 	{
@@ -18,7 +18,7 @@ namespace Tetris
 
 		private static bool Drawn( Bitmap bitmap, int x, int y, Tetra kind )
 		{
-			return bitmap.GetPixel( x, y ).ToArgb( ) == Game.Colors[ (int)kind ].ToArgb( );
+			return bitmap.GetPixel( x, y ).ToArgb( ) == ( (SolidBrush)Game.Colors[ (int)kind ] ).Color.ToArgb( );
 		}
 
 		private static int Main( )
@@ -27,32 +27,27 @@ namespace Tetris
 			Shape next = game.Next;
 			game.Current = new Shape( game, Tetra.I, 0, 19 );
 			Check( !game.Move( Movement.Left ) && game.Move( Movement.Right ), "a wall stops a move" );
-			Check( !game.Move( Movement.Down ) && game.Cells[ 1, 19 ] == Tetra.I && game.Current.Kind == next.Kind && game.Next != next, "a step onto the floor lands, the next enters" );
+			Check( !game.Move( Movement.Down ) && game.Cells[ 1, 19 ] == Tetra.I && game.Current.Kind == next.Kind && game.Next != next, "a blocked step down lands, the next enters" );
 
 			Shape i = new Shape( game, Tetra.I, 3, 18 );
 			game.Current = i;
 			game.Turn( );
 			bool blocked = game.Current == i;
-			game.Current = i.Moved( 0, -5 );
-			game.Turn( );
-			Point turned = game.Current.Cubes[ 3 ];
 			game.Current = new Shape( game, Tetra.O, 3, 5 );
 			game.Turn( );
-			Check( blocked && turned == new Point( 4, 15 ) && game.Current.Cubes[ 0 ] == new Point( 4, 5 ), "turn: blocked refused, free turns, O stays" );
+			Check( blocked && game.Current.Cubes[ 0 ] == new Point( 4, 5 ), "a blocked turn is refused, O stays" );
 
 			game = new Game( );
-			for ( int y = 16; y < Game.Rows; y++ )
+			for ( int n = 0; n < 36; n++ )
 			{
-				for ( int x = 1; x < Game.Columns; x++ )
-				{
-					game.Cells[ x, y ] = Tetra.J;
-				}
+				game.Cells[ 1 + n % 9, 16 + n / 9 ] = Tetra.J;
 			}
 			game.Cells[ 5, 15 ] = Tetra.Z;
 			game.ScoreBoard.Lines = 6;
-			game.Current = new Shape( game, Tetra.I, -1, 1 ).Turned( );
+			game.Current = new Shape( game, Tetra.I, -1, 1 );
+			game.Turn( );
 			game.Drop( );
-			Check( game.Cells[ 5, 19 ] == Tetra.Z && game.Cells[ 5, 18 ] == Tetra.Empty, "drop clears full rows, the rows above move down" );
+			Check( game.Cells[ 5, 19 ] == Tetra.Z && game.Cells[ 5, 18 ] == Tetra.Empty, "turn, drop, full rows clear" );
 			Check( game.ScoreBoard.Lines == 10 && game.ScoreBoard.Score == 1200 && game.ScoreBoard.Level == 2 && game.Interval == 900, "lines, score, level, timer" );
 
 			game.Cells[ 4, 0 ] = game.Cells[ 4, 1 ] = Tetra.T;
@@ -65,11 +60,11 @@ namespace Tetris
 			game.SetBounds( 240, 300 );
 			game.Render( Graphics.FromImage( bitmap ) );
 			Point p = game.Current.Cubes[ 0 ];
-			Check( Drawn( bitmap, p.X * 15 + 7, p.Y * 15 + 7, game.Current.Kind ), "portrait: a piece is drawn on its cells" );
+			Check( Drawn( bitmap, p.X * 15 + 7, p.Y * 15 + 7, game.Current.Kind ), "portrait: a piece on its cells" );
 			game.SetBounds( 300, 240 );
 			game.Render( Graphics.FromImage( bitmap ) );
 			p = game.Next.Cubes[ 0 ];
-			Check( game.Direction == Direction.Horizontal && Drawn( bitmap, ( 19 - p.Y ) * 15 + 7, p.X * 15 + 7, game.Next.Kind ), "landscape: the next piece in its box below the well" );
+			Check( game.Direction == Direction.Horizontal && Drawn( bitmap, ( 19 - p.Y ) * 15 + 7, p.X * 15 + 7, game.Next.Kind ), "landscape: next piece in its box" );
 
 			Console.WriteLine( _counts[ 0 ] + " passed, " + _counts[ 1 ] + " failed" );
 			return _counts[ 1 ];
