@@ -23,7 +23,7 @@ namespace Tetris
 		public Tetra[ , ] Cells { get; set; }
 		public Shape Current { get; set; }
 		public Shape Next { get; set; }
-		public ScoreBoard ScoreBoard { get; set; }
+		public ScoreBoard ScoreBoard { get; }
 		public Direction Direction { get; set; }
 		public int CubeSize { get; set; }
 		public bool Over { get; set; }
