@@ -163,8 +163,11 @@ namespace Tetris
 		public void SetBounds( int x, int y, int width, int height )
 		{
 			_bounds = new Rectangle( x, y, width, height );
-			// Clearing the font makes the next Render rebuild it for the new bounds.
+			_font?.Dispose( );
+			_format?.Dispose( );
+			// Clearing these makes the next Render rebuild them for the new bounds.
 			_font = null;
+			_format = null;
 		}
 
 		/// <summary>
