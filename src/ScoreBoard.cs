@@ -88,20 +88,20 @@ namespace Tetris
 			_game.Draw3D( graphics, r, false );
 			if ( _game.Direction == Direction.Vertical )
 			{
-				graphics.DrawString( "Ln:" + _lines.ToString( ), _font, _game.BlackBrush, r.X + 2, r.Y + 2 );
-				graphics.DrawString( "S:" + _score.ToString( ), _font, _game.BlackBrush, r.X + 2, r.Y + 2 + 14 );
-				graphics.DrawString( "Level:" + _level.ToString( ), _font, _game.BlackBrush, r.X + 2, r.Y + 2 + 28 );
+				graphics.DrawString( "Ln:" + _lines, _font, _game.BlackBrush, r.X + 2, r.Y + 2 );
+				graphics.DrawString( "S:" + _score, _font, _game.BlackBrush, r.X + 2, r.Y + 2 + 14 );
+				graphics.DrawString( "Level:" + _level, _font, _game.BlackBrush, r.X + 2, r.Y + 2 + 28 );
 			}
 			else
 			{
 				// Rotated text stacks along x, so each value gets its own column, 12 pixels apart:
 				// 48, 36, 24.
 				Rectangle t = new Rectangle( 48, _bounds.Y + 10, 50, 50 );
-				graphics.DrawString( "Level:" + _level.ToString( ), _font, _game.BlackBrush, t, _formatNumbers );
+				graphics.DrawString( "Level:" + _level, _font, _game.BlackBrush, t, _formatNumbers );
 				t = new Rectangle( 36, _bounds.Y + 10, 50, 50 );
-				graphics.DrawString( "S:" + _score.ToString( ), _font, _game.BlackBrush, t, _formatNumbers );
+				graphics.DrawString( "S:" + _score, _font, _game.BlackBrush, t, _formatNumbers );
 				t = new Rectangle( 24, _bounds.Y + 10, 50, 50 );
-				graphics.DrawString( "Ln:" + _lines.ToString( ), _font, _game.BlackBrush, t, _formatNumbers );
+				graphics.DrawString( "Ln:" + _lines, _font, _game.BlackBrush, t, _formatNumbers );
 			}
 		}
 
