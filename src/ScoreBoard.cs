@@ -165,6 +165,7 @@ namespace Tetris
 			_bounds = new Rectangle( x, y, width, height );
 			_font?.Dispose( );
 			_format?.Dispose( );
+			_formatNumbers?.Dispose( );
 			// Clearing these makes the next Render rebuild them for the new bounds.
 			_font = null;
 			_format = null;
